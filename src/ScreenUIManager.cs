@@ -66,6 +66,9 @@ public class ScreenUIManager : MonoBehaviour
 			categoryListItems.Add(categoryInfos[i].name, item);
 		}
 
+		SetScreenVisibility(GetScreen(BoardScreenId), startOnBoardScreen);
+		SetScreenVisibility(GetScreen(CategoryListScreenId), !startOnBoardScreen);
+
 		RequestInterstitial();
 	}
 
@@ -154,6 +157,7 @@ public class ScreenUIManager : MonoBehaviour
 	public void UpdateGameUI(string category, int levelNumber, Sprite icon) 
 	{
 		topBarCategoryText.text = category;
+		topBarIconImage.sprite = icon;
 
 		if(category == "歌名")
 		{
