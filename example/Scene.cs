@@ -112,7 +112,7 @@ public class Scene
 		T component = gameObject.AddComponent<T>();
 		if (component is RectTransform rectTransform)
 		{
-			rectTransform.rect = new Rect { width = 1080f, height = 1920f };
+			rectTransform.rect = new Rect { width = 1080f };
 		}
 		return component;
 	}

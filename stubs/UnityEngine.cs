@@ -149,7 +149,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 position;
-		public Transform parent { get; internal set; }
+		internal Transform parent;
 		public List<Transform> children { get; internal set; } = new List<Transform>();
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
@@ -175,7 +175,6 @@ namespace UnityEngine
 	public struct Rect
 	{
 		public float width;
-		public float height;
 	}
 
 	public struct Vector2
@@ -226,11 +225,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Console.WriteLine(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Console.WriteLine("error: {0}", message);
