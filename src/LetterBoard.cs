@@ -56,7 +56,7 @@ public class LetterBoard : MonoBehaviour
 			return;
 		}
 		selectedTiles.Add(tile);
-		RaiseSelectedWordChanged(string.Concat(selectedTiles.ConvertAll(selected => selected.text)));
+		RaiseSelectedWordChanged(SelectedWord());
 	}
 
 	/// <summary>
@@ -65,11 +65,12 @@ public class LetterBoard : MonoBehaviour
 	/// </summary>
 	public void OnPointerReleased()
 	{
+		string word = SelectedWord();
 		var selected = new List<Text>(selectedTiles);
 		selectedTiles.Clear();
 		RaiseSelectedWordChanged(string.Empty);
 
-		if (!wordsLeft.Remove(string.Concat(selected.ConvertAll(tile => tile.text))))
+		if (!wordsLeft.Remove(word))
 		{
 			return;
 		}
@@ -81,6 +82,11 @@ public class LetterBoard : MonoBehaviour
 		{
 			SingletonComponent<GameManager>.Instance.OnBoardCompleted();
 		}
+	}
+
+	private string SelectedWord()
+	{
+		return string.Concat(selectedTiles.ConvertAll(tile => tile.text));
 	}
 
 	private void RaiseSelectedWordChanged(string selectedWord)
