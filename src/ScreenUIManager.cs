@@ -544,7 +544,7 @@ public class ScreenUIManager : MonoBehaviour
 		float worldDir = fromLeft ? -Utilities.WorldWidth : Utilities.WorldWidth;
 		for (int i = 0; i < toScreen.worldObjects.Count; i++)
 		{
-			var tween = Tween.PositionX(toScreen.worldObjects[i].transform, Tween.TweenStyle.EaseOut, worldDir, 0f, screenTransitionSpeed);
+			Tween.PositionX(toScreen.worldObjects[i].transform, Tween.TweenStyle.EaseOut, worldDir, 0f, screenTransitionSpeed);
 			// The start position is set by hand here, mirroring the rect handling above. It is set
 			// before SetActive(true) so the object first appears off screen.
 			toScreen.worldObjects[i].transform.position = new Vector3(worldDir, toScreen.worldObjects[i].transform.position.y, toScreen.worldObjects[i].transform.position.z);
